@@ -6,6 +6,7 @@ public class DotManager : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
+        StartCoroutine(Destionation());
     }
 
     /// <summary>
