@@ -13,9 +13,11 @@ public class CarOutOfSightManager : MonoBehaviour
 
     public void OnTriggerEnter(Collider collider)
     {
-        GameDelegates.Instance.hideOutOfSightText();
-        // Any collider entering cancels the pending loss, not only one tagged OtherCar_Col.
-        CancelInvoke("CheckDelay");
+        if (collider.gameObject.transform.tag.Equals("OtherCar_Col"))
+        {
+            GameDelegates.Instance.hideOutOfSightText();
+            CancelInvoke("CheckDelay");
+        }
     }
 
     public void OnTriggerExit(Collider collider)

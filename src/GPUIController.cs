@@ -199,7 +199,7 @@ public class GPUIController : MonoBehaviour
             ManageFuelBar();
         }
 
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ShowPauseDialog();
         }
@@ -269,8 +269,11 @@ public class GPUIController : MonoBehaviour
         SoundDelegate.Instance.LevelSuccessSound(true);
 
         // Unlocks the level after the one just played, capped at 20; for example, finishing level
-        // 5 stores 6.
-        PlayerPrefs.SetInt("LevelUnlocked", PlayerPrefs.GetInt("CurrentLevel", 1) + 1);
+        // 5 stores 6. Replaying an earlier level keeps a later unlock.
+        if (PlayerPrefs.GetInt("CurrentLevel", 1) + 1 > PlayerPrefs.GetInt("LevelUnlocked", 1))
+        {
+            PlayerPrefs.SetInt("LevelUnlocked", PlayerPrefs.GetInt("CurrentLevel", 1) + 1);
+        }
         if (PlayerPrefs.GetInt("LevelUnlocked", 1) > 20)
         {
             PlayerPrefs.SetInt("LevelUnlocked", 20);
@@ -488,6 +491,7 @@ public class GPUIController : MonoBehaviour
             return;
         }
         oneScreenTrue = true;
+        levelFailType = string.Empty;
         bustedScreen.SetActive(true);
         StartCoroutine(HideScreen(bustedScreen));
     }
@@ -512,6 +516,7 @@ public class GPUIController : MonoBehaviour
             return;
         }
         oneScreenTrue = true;
+        levelFailType = string.Empty;
         criminalLostScreen.SetActive(true);
         StartCoroutine(HideScreen(criminalLostScreen));
     }

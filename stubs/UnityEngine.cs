@@ -29,6 +29,7 @@ namespace UnityEngine
                     Call(behaviour, "Update");
                     behaviour.Tick();
                 }
+                Input.pressed.Clear();
             }
         }
 
@@ -37,6 +38,7 @@ namespace UnityEngine
             objects.Clear();
             SceneManagement.SceneManager.active = default;
             Input.held.Clear();
+            Input.pressed.Clear();
             Time.timeScale = 1;
             Time.fixedDeltaTime = 0.02f;
         }
@@ -292,10 +294,12 @@ namespace UnityEngine
     public static class Input
     {
         internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key)
+        /// <summary>True only in the first frame that the key is held.</summary>
+        public static bool GetKeyDown(KeyCode key)
         {
-            return held.Contains(key);
+            return pressed.Contains(key);
         }
 
         /// <summary>Stand-in only: holds a key down or lets it go.</summary>
@@ -303,7 +307,10 @@ namespace UnityEngine
         {
             if (down)
             {
-                held.Add(key);
+                if (held.Add(key))
+                {
+                    pressed.Add(key);
+                }
             }
             else
             {

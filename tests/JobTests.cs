@@ -65,6 +65,7 @@ public class JobTests : SceneTest
     {
         Play("cop");
         Send(Find<CarOutOfSightManager>(), "OnTriggerExit", Tagged("OtherCar_Col"));
+        Send(Find<CarOutOfSightManager>(), "OnTriggerEnter", Tagged("TrafficCar"));
         Assert.True(ui.outOfSightText.activeSelf);
         Engine.Run(3.1f);
         Assert.False(ui.outOfSightText.activeSelf);
@@ -221,6 +222,9 @@ public class JobTests : SceneTest
         GameDelegates.Instance.ShowLevelSuccessDialog();
         GameDelegates.Instance.ShowLevelSuccessCoins();
         Assert.Equal(6, PlayerPrefs.GetInt("LevelUnlocked", 1));
+        PlayerPrefs.SetInt("CurrentLevel", 2);
+        ui.ShowCompleteDialog();
+        Assert.Equal(6, PlayerPrefs.GetInt("LevelUnlocked", 1));
         Assert.True(ui.levelCompleteDialog.activeSelf && ui.coinFare.activeSelf && Find<SoundManagerController>().levelSuccessSound.isPlaying);
         Assert.False(Find<SoundManagerController>().gamePlayNormalSound.isPlaying);
         Assert.Contains("Ad placement 2", output.ToString());
@@ -231,11 +235,11 @@ public class JobTests : SceneTest
     {
         Play();
         Input.SetKey(KeyCode.Escape, true);
-        Engine.Run(0.02f);
+        Engine.Run(0.1f);
         Input.SetKey(KeyCode.Escape, false);
         Assert.True(ui.pauseDialog.activeSelf);
         Assert.Equal(0.001f, Time.timeScale);
-        Assert.Contains("Ad placement 3", output.ToString());
+        Assert.Single(output.ToString().Split('\n'), line => line.StartsWith("Ad placement 3"));
         ui.ShowRateUsDialog();
         ui.ResumeGame();
         Assert.False(ui.pauseDialog.activeSelf || ui.rateUsDialog.activeSelf);
