@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class CarDangerManager : MonoBehaviour
 {
-    string temp;
+    string customerType;
     int count = 0;
 
     // Use this for initialization
     void Start()
     {
-        temp = VehicleDelegates.Instance.customerType();
-        Debug.Log("The Customer is : "+temp);
+        customerType = VehicleDelegates.Instance.customerType();
+        Debug.Log("The Customer is : "+customerType);
     }
 
     public void OnTriggerEnter(Collider collider)
@@ -26,15 +26,15 @@ public class CarDangerManager : MonoBehaviour
             // Cancelled on exit, so CheckDelay only runs if the car stays inside for five seconds
             // without leaving.
             Invoke("CheckDelay", 5.0f);
-            if (temp == "spy")
+            if (customerType == "spy")
             {
                 GameDelegates.Instance.showInDangerText();
             }
-            else if (temp == "cop")
+            else if (customerType == "cop")
             {
                 GameDelegates.Instance.showCrashTheCarText();
             }
-            else if (temp == "criminal")
+            else if (customerType == "criminal")
             {
                 GameDelegates.Instance.showEscapeText();
             }
@@ -46,15 +46,15 @@ public class CarDangerManager : MonoBehaviour
     {
         if (collider.gameObject.transform.tag.Equals("OtherCar_Col"))
         {
-            if (temp == "spy")
+            if (customerType == "spy")
             {
                 GameDelegates.Instance.hideInDangerText();
             }
-            else if (temp == "cop")
+            else if (customerType == "cop")
             {
                 GameDelegates.Instance.hideCrashTheCarText();
             }
-            else if (temp == "criminal")
+            else if (customerType == "criminal")
             {
                 GameDelegates.Instance.hideEscapeText();
             }

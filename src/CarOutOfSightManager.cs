@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class CarOutOfSightManager : MonoBehaviour
 {
-    string temp;
+    string customerType;
 
     // Use this for initialization
     void Start()
     {
-        temp = VehicleDelegates.Instance.customerType();
-        Debug.Log("Customer type is carOutOfManager: " + temp);
+        customerType = VehicleDelegates.Instance.customerType();
+        Debug.Log("Customer type is carOutOfManager: " + customerType);
     }
 
     public void OnTriggerEnter(Collider collider)
@@ -24,7 +24,7 @@ public class CarOutOfSightManager : MonoBehaviour
     {
         if (collider.gameObject.transform.tag.Equals("OtherCar_Col"))
         {
-            if (temp == "spy" || temp == "cop")
+            if (customerType == "spy" || customerType == "cop")
             {
                 GameDelegates.Instance.showOutOfSightText();
             }
@@ -37,12 +37,12 @@ public class CarOutOfSightManager : MonoBehaviour
 
     void CheckDelay()
     {
-        if (temp == "spy" || temp == "cop")
+        if (customerType == "spy" || customerType == "cop")
         {
            GameDelegates.Instance.hideOutOfSightText();
         }
 
-        if (temp != "criminal")
+        if (customerType != "criminal")
         {
             LevelDelegates.Instance.TimerOver("lost");
         }
