@@ -4,12 +4,12 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test for each job of the game, numbered as shared/JOBS.md numbers them.
+/// One test for each thing that the game does, from the splash to the loading screen.
 /// </summary>
-public class JobTests : SceneTest
+public class GameplayTests : SceneTest
 {
     [Fact]
-    public void Job01_SplashPlaysTheVideoThenAsksForSceneOne()
+    public void SplashPlaysTheVideoThenAsksForSceneOne()
     {
         new GameObject("Splash").AddComponent<GameSplash>().videoName = "intro.mp4";
         Engine.Run(0.1f);
@@ -18,7 +18,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job02_LevelStartSetsTheStoredLevelAndTaxiThenShowsTheObjective()
+    public void LevelStartSetsTheStoredLevelAndTaxiThenShowsTheObjective()
     {
         PlayerPrefs.SetInt("CurrentLevel", 2);
         PlayerPrefs.SetInt("CurrentTaxi", 2);
@@ -37,7 +37,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job03_HideObjectiveDialogResumesAndShowsTheControls()
+    public void HideObjectiveDialogResumesAndShowsTheControls()
     {
         Play();
         Assert.Equal(1f, Time.timeScale);
@@ -49,7 +49,7 @@ public class JobTests : SceneTest
     [InlineData("spy", "inDangerText")]
     [InlineData("cop", "crashTheCarText")]
     [InlineData("criminal", "escapeText")]
-    public void Job04_DangerZoneWarnsWhileTheOtherCarIsInside(string customerType, string warning)
+    public void DangerZoneWarnsWhileTheOtherCarIsInside(string customerType, string warning)
     {
         Play(customerType);
         CarDangerManager zone = Find<CarDangerManager>();
@@ -61,7 +61,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job05_LosingSightOfTheOtherCarForThreeSecondsLosesTheLevel()
+    public void LosingSightOfTheOtherCarForThreeSecondsLosesTheLevel()
     {
         Play("cop");
         Send(Find<CarOutOfSightManager>(), "OnTriggerExit", Tagged("OtherCar_Col"));
@@ -73,7 +73,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job06_EachHitTakesFromTheDamageBarAndTheThirdEmptiesIt()
+    public void EachHitTakesFromTheDamageBarAndTheThirdEmptiesIt()
     {
         Play();
         CarCollisionManager car = Find<CarCollisionManager>();
@@ -86,7 +86,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job07_TrafficCarStopsForThreeSecondsWhenTouched()
+    public void TrafficCarStopsForThreeSecondsWhenTouched()
     {
         Play();
         Send(Find<CollisionDetectionTrafic>(), "OnTriggerEnter", Tagged("MyCar_Trig"));
@@ -96,7 +96,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job08_CharacterShowsOnEntryAndHidesWhenAnythingButThePlayersCarLeaves()
+    public void CharacterShowsOnEntryAndHidesWhenAnythingButThePlayersCarLeaves()
     {
         Play();
         CharacterManagerController character = Find<CharacterManagerController>();
@@ -111,7 +111,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job09_DestinationReportsItsVisibilityThreeSecondsAfterStart()
+    public void DestinationReportsItsVisibilityThreeSecondsAfterStart()
     {
         Play();
         Find<Renderer>().isVisible = true;
@@ -121,7 +121,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job10_TimerCountsDownAsMinutesAndSecondsThenEndsTheLevel()
+    public void TimerCountsDownAsMinutesAndSecondsThenEndsTheLevel()
     {
         Play();
         GameDelegates.Instance.ShowTimer(75.4f);
@@ -134,7 +134,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job11_FuelBarShowsRemainingOverTotalThenEndsTheLevel()
+    public void FuelBarShowsRemainingOverTotalThenEndsTheLevel()
     {
         Play();
         GameDelegates.Instance.ShowFuelBar(15f);
@@ -146,7 +146,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job12_BarsShowAndSwitchAndStopTimerAnimStopsTheCountdowns()
+    public void BarsShowAndSwitchAndStopTimerAnimStopsTheCountdowns()
     {
         Play();
         GameDelegates.Instance.ShowDamageBar();
@@ -167,7 +167,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job13_CoinBarShowsOneWithNoCoinsStoredAndManageCoinBarAddsAndSpends()
+    public void CoinBarShowsOneWithNoCoinsStoredAndManageCoinBarAddsAndSpends()
     {
         Play();
         Assert.Equal("1", TextOf(ui.coinBar, 0));
@@ -178,7 +178,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job14_OnlyTheFirstFailScreenShowsThenTheFailDialog()
+    public void OnlyTheFirstFailScreenShowsThenTheFailDialog()
     {
         Play();
         LevelDelegates.Instance.TimerOver("fuel");
@@ -193,7 +193,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job15_VideoRewardsGiveFifteenSecondsAndLetALaterFailureShow()
+    public void VideoRewardsGiveFifteenSecondsAndLetALaterFailureShow()
     {
         Play();
         LevelDelegates.Instance.TimerOver("fuel");
@@ -215,7 +215,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job16_LevelSuccessUnlocksTheNextLevelAndShowsTheCompleteDialog()
+    public void LevelSuccessUnlocksTheNextLevelAndShowsTheCompleteDialog()
     {
         Play();
         PlayerPrefs.SetInt("CurrentLevel", 5);
@@ -231,7 +231,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job17_EscapePausesAndResumeGameResumes()
+    public void EscapePausesAndResumeGameResumes()
     {
         Play();
         Input.SetKey(KeyCode.Escape, true);
@@ -247,7 +247,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job18_SceneButtonsAskForTheirScenes()
+    public void SceneButtonsAskForTheirScenes()
     {
         Play();
         PlayerPrefs.SetInt("CurrentLevel", 3);
@@ -268,7 +268,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job19_RatePromptOnTheThirdStartAndItsButtons()
+    public void RatePromptOnTheThirdStartAndItsButtons()
     {
         PlayerPrefs.SetInt("RateCount", 2);
         Play();
@@ -283,7 +283,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job20_ChangeCameraMovesTheCarCameraToItsNextMode()
+    public void ChangeCameraMovesTheCarCameraToItsNextMode()
     {
         Play();
         ui.ChangeCamera();
@@ -291,7 +291,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void Job21_LoadingScreenRaisesLoadingCompleteAfterTwoSeconds()
+    public void LoadingScreenRaisesLoadingCompleteAfterTwoSeconds()
     {
         Play();
         GameDelegates.Instance.ShowLoadingScreen(true);
